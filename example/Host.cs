@@ -4,7 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// The native host's part: builds the scene in code with placeholder boxes, steps frames, and turns
-/// typed lines into the host's messages to the ToothMgr object.
+/// typed lines into the host's messages to the ToothMgr object and into a person's taps and drags.
 /// </summary>
 public class Host
 {
@@ -59,18 +59,19 @@ public class Host
             goTooth.AddComponent<ToothItem>();
             goTooth.transform.parent = goRow.transform;
             goTooth.transform.position = new Vector3(fX, fY, 0);
-            AddFace(goTooth, "ToothFront", new Vector3(fX, fY, -0.15f));
-            AddFace(goTooth, "ToothBack", new Vector3(fX, fY, 0.15f));
-            AddFace(goTooth, "ToothTop", new Vector3(fX, fY / 2, 0));
+            AddFace(goTooth, "ToothFront", new Vector3(fX, fY, -0.15f), new Vector3(0.3f, 0.3f, 0.02f));
+            AddFace(goTooth, "ToothBack", new Vector3(fX, fY, 0.15f), new Vector3(0.3f, 0.3f, 0.02f));
+            AddFace(goTooth, "ToothTop", new Vector3(fX, fY / 2, 0), new Vector3(0.3f, 0.02f, 0.3f));
         }
     }
 
-    private static void AddFace(GameObject goTooth, string strFace, Vector3 v3Position)
+    private static void AddFace(GameObject goTooth, string strFace, Vector3 v3Position, Vector3 v3Size)
     {
         GameObject goFace = new GameObject(strFace);
         goFace.transform.parent = goTooth.transform;
         goFace.transform.position = v3Position;
         goFace.AddComponent<MeshRenderer>();
+        goFace.AddComponent<BoxCollider>().size = v3Size;
     }
 
     /// <summary>
@@ -89,6 +90,30 @@ public class Host
                 {
                     Engine.Step();
                 }
+                break;
+            case "click":
+            case "touch":
+            case "drag":
+            case "swipe":
+                // click and touch begin at a screen point; drag and swipe move by Mouse X/Y axis values.
+                string[] arrXY = strParam.Split(' ');
+                Vector3 v3Values = new Vector3(float.Parse(arrXY[0], CultureInfo.InvariantCulture), float.Parse(arrXY[1], CultureInfo.InvariantCulture), 0);
+                bool bTouch = arrWords[0] == "touch" || arrWords[0] == "swipe";
+                bool bBegin = arrWords[0] == "click" || arrWords[0] == "touch";
+                if (bBegin)
+                {
+                    Input.mousePosition = v3Values;
+                }
+                else
+                {
+                    Input.fMouseX = v3Values.x;
+                    Input.fMouseY = v3Values.y;
+                }
+                Input.touchCount = bTouch ? 1 : 0;
+                Input.touchPhase = bBegin ? TouchPhase.Began : TouchPhase.Moved;
+                Input.bMouseDown = !bTouch && bBegin;
+                Input.bMouseHeld = !bTouch && !bBegin;
+                Engine.Step();
                 break;
             case "show":
                 strOut = Show(strParam);

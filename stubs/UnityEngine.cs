@@ -1,8 +1,9 @@
 // A plain stand-in for the Unity engine, which cannot be had here: not the engine and not a rebuild of it.
 // It holds only the members that the scripts in src/ and the example host call: one static scene of
 // named objects with components and a transform hierarchy (world values only), each renderer's own
-// material colour, the vector and rotation maths, Debug.Log, and a frame step (Engine.Step) that the
-// host calls in place of the player loop. Input, raycasts and GUI buttons do not reach it yet.
+// material colour, box colliders and raycasts, the vector and rotation maths, Debug.Log, GUI buttons, and
+// a frame step (Engine.Step) that the host calls in place of the player loop, with the input that the host
+// sets before it.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -201,11 +202,23 @@ namespace UnityEngine
         public Material material { get; set; } = new Material();
     }
 
+    /// <summary>
+    /// A perspective camera with a field of view of 60 degrees on an 800 x 600 screen.
+    /// </summary>
     public class Camera : Behaviour
     {
+        internal const float ScreenWidth = 800;
+        internal const float ScreenHeight = 600;
+
+        /// <summary>
+        /// The ray from the camera through a screen point, origin bottom left.
+        /// </summary>
         public Ray ScreenPointToRay(Vector3 position)
         {
-            return new Ray(transform.position, transform.rotation * new Vector3(0, 0, 1));
+            float fTan = (float)Math.Tan(30 * Math.PI / 180);
+            float fX = (2 * position.x / ScreenWidth - 1) * fTan * ScreenWidth / ScreenHeight;
+            float fY = (2 * position.y / ScreenHeight - 1) * fTan;
+            return new Ray(transform.position, transform.rotation * new Vector3(fX, fY, 1));
         }
     }
 
@@ -226,12 +239,66 @@ namespace UnityEngine
         public Transform transform;
     }
 
+    /// <summary>
+    /// A box of size, centred on its transform's position and aligned with the world axes.
+    /// </summary>
+    public class BoxCollider : Component
+    {
+        public Vector3 size { get; set; } = new Vector3(1, 1, 1);
+
+        /// <summary>
+        /// Where along the ray it enters the box, in multiples of the ray's direction.
+        /// </summary>
+        internal bool Hit(Ray ray, out float fDistance)
+        {
+            float[] arrOrigin = { ray.origin.x, ray.origin.y, ray.origin.z };
+            float[] arrDirection = { ray.direction.x, ray.direction.y, ray.direction.z };
+            float[] arrCentre = { transform.position.x, transform.position.y, transform.position.z };
+            float[] arrHalf = { size.x / 2, size.y / 2, size.z / 2 };
+            float fNear = 0;
+            float fFar = float.MaxValue;
+            for (int i = 0; i < 3; ++i)
+            {
+                float fMin = arrCentre[i] - arrHalf[i] - arrOrigin[i];
+                float fMax = arrCentre[i] + arrHalf[i] - arrOrigin[i];
+                if (arrDirection[i] == 0)
+                {
+                    if (fMin > 0 || fMax < 0)
+                    {
+                        fFar = -1;
+                    }
+                    continue;
+                }
+                float fEnter = Math.Min(fMin / arrDirection[i], fMax / arrDirection[i]);
+                float fLeave = Math.Max(fMin / arrDirection[i], fMax / arrDirection[i]);
+                fNear = Math.Max(fNear, fEnter);
+                fFar = Math.Min(fFar, fLeave);
+            }
+            fDistance = fNear;
+            return fNear <= fFar;
+        }
+    }
+
     public static class Physics
     {
+        /// <summary>
+        /// The nearest box collider in the scene that the ray hits.
+        /// </summary>
         public static bool Raycast(Ray ray, out RaycastHit hitInfo)
         {
             hitInfo = default(RaycastHit);
-            return false;
+            float fNearest = float.MaxValue;
+            foreach (GameObject go in Engine.GameObjects)
+            {
+                BoxCollider box = go.GetComponent<BoxCollider>();
+                float fDistance;
+                if (box != null && box.Hit(ray, out fDistance) && fDistance < fNearest)
+                {
+                    fNearest = fDistance;
+                    hitInfo.transform = box.transform;
+                }
+            }
+            return hitInfo.transform != null;
         }
     }
 
@@ -250,46 +317,69 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// No input reaches the stand-in yet: no touches, no buttons, no movement.
+    /// One mouse and one finger. The host sets the public fields and mousePosition before a frame, and
+    /// the frame step clears all but mousePosition after it.
     /// </summary>
     public static class Input
     {
-        public static int touchCount
-        {
-            get { return 0; }
-        }
+        public static int touchCount;
+        public static TouchPhase touchPhase;
+        public static bool bMouseDown;
+        public static bool bMouseHeld;
+        public static float fMouseX;
+        public static float fMouseY;
 
-        public static Vector3 mousePosition
-        {
-            get { return new Vector3(0, 0, 0); }
-        }
+        public static Vector3 mousePosition { get; set; }
 
         public static Touch GetTouch(int index)
         {
-            return new Touch();
+            return new Touch { phase = touchPhase };
         }
 
         public static float GetAxis(string axisName)
         {
-            return 0;
+            if (axisName == "Mouse X")
+            {
+                return fMouseX;
+            }
+            return axisName == "Mouse Y" ? fMouseY : 0;
         }
 
+        /// <summary>
+        /// Held, including the frame where it goes down.
+        /// </summary>
         public static bool GetMouseButton(int button)
         {
-            return false;
+            return button == 0 && (bMouseHeld || bMouseDown);
         }
 
         public static bool GetMouseButtonDown(int button)
         {
-            return false;
+            return button == 0 && bMouseDown;
+        }
+
+        internal static void Clear()
+        {
+            touchCount = 0;
+            bMouseDown = false;
+            bMouseHeld = false;
+            fMouseX = 0;
+            fMouseY = 0;
         }
     }
 
     public static class GUI
     {
+        /// <summary>
+        /// True in the frame where the mouse button goes down inside position, whose y runs from the
+        /// top of the screen.
+        /// </summary>
         public static bool Button(Rect position, string text)
         {
-            return false;
+            float fX = Input.mousePosition.x;
+            float fY = Camera.ScreenHeight - Input.mousePosition.y;
+            return Input.GetMouseButtonDown(0) && fX >= position.x && fX < position.x + position.width
+                && fY >= position.y && fY < position.y + position.height;
         }
     }
 
@@ -483,17 +573,19 @@ namespace UnityEngine
         internal static readonly List<MonoBehaviour> Behaviours = new List<MonoBehaviour>();
 
         /// <summary>
-        /// Empties the scene, for a fresh start.
+        /// Empties the scene and the input, for a fresh start.
         /// </summary>
         public static void Clear()
         {
             GameObjects.Clear();
             Behaviours.Clear();
+            Input.Clear();
         }
 
         /// <summary>
-        /// Start once for each new MonoBehaviour, then Update, LateUpdate and OnGUI for all. Each runs
-        /// on a copy of the list, so objects added during the frame join the next one.
+        /// Start once for each new MonoBehaviour, then Update, LateUpdate and OnGUI for all, then the
+        /// input is cleared. Each runs on a copy of the list, so objects added during the frame join
+        /// the next one.
         /// </summary>
         public static void Step()
         {
@@ -513,6 +605,7 @@ namespace UnityEngine
                     Call(behaviour, strMethod, null);
                 }
             }
+            Input.Clear();
         }
 
         /// <summary>

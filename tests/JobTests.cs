@@ -122,4 +122,41 @@ public class JobTests
         host.Run("SetTouchMoveSwitchStrParam 1,0");
         Assert.False(host.cameraMgr.bTouchMove);
     }
+
+    [Fact]
+    public void ClickOrTouchOnAFaceGlidesToThatFacesEndAngles()
+    {
+        host.Run("click 140 340");
+        Assert.Contains("yaw=90.00 pitch=0.00", host.Run("wait 0.5"));
+
+        host.Run("SetAnglesStrParam 0,0,0");
+        host.Run("touch 140 320");
+        Assert.Contains("yaw=0.00 pitch=-25.00", host.Run("wait 0.5"));
+
+        host.Run("SetAnglesStrParam 180,0,0");
+        host.Run("click 140 340");
+        Assert.Contains("yaw=60.00 pitch=-10.00", host.Run("wait 0.5"));
+
+        host.Run("SetAnglesStrParam 20,5,0");
+        host.Run("click 5 595");
+        Assert.Contains("yaw=20.00 pitch=5.00", host.Run("wait 0.5"));
+    }
+
+    [Fact]
+    public void DragOrbitsOnlyWhileTheSwitchIsOnScaledAndClamped()
+    {
+        Assert.Contains("yaw=0.00 pitch=0.00", host.Run("drag 2 1"));
+        host.Run("SetTouchMoveSwitchStrParam 1");
+        Assert.Contains("yaw=10.00 pitch=-2.40", host.Run("drag 2 1"));
+        Assert.Contains("yaw=20.00 pitch=-4.80", host.Run("swipe 2 1"));
+        Assert.Contains("yaw=90.00 pitch=35.00", host.Run("drag 100 -100"));
+        Assert.Contains("yaw=-90.00 pitch=-25.00", host.Run("swipe -50 50"));
+    }
+
+    [Fact]
+    public void DebugButtonGlidesTheCameraToTenTen()
+    {
+        host.Run("click 150 450");
+        Assert.Contains("yaw=10.00 pitch=10.00", host.Run("wait 0.5"));
+    }
 }
