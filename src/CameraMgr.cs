@@ -52,8 +52,7 @@ public class CameraMgr : MonoBehaviour {
                 y = ClampAngle(y, yMinLimit, yMaxLimit);
             }
         }
-
-        if (Input.GetMouseButton(0) && bTouchMove)
+        else if (Input.GetMouseButton(0) && bTouchMove)
         {
             x += Input.GetAxis("Mouse X") * xSpeed * 0.02f;
             y -= Input.GetAxis("Mouse Y") * ySpeed * 0.02f;

@@ -42,7 +42,7 @@ public class ToothMgr : MonoBehaviour {
                     int nToothID = 0;
                     // A hit on anything outside a tooth gives ID 0 or an unknown ID, and the
                     // camera then glides to yaw 0, pitch 0.
-                    int.TryParse(hit.transform.parent.name, out nToothID);
+                    int.TryParse(hit.transform.parent != null ? hit.transform.parent.name : "", out nToothID);
                     ToothPartType type = ToothPartType.kFront;
                     string strName = hit.transform.name;
                     // Any face name other than the three known ones counts as the front.
@@ -77,7 +77,7 @@ public class ToothMgr : MonoBehaviour {
             if (Physics.Raycast(ray, out hit))
             {
                 int nToothID = 0;
-                int.TryParse(hit.transform.parent.name, out nToothID);
+                int.TryParse(hit.transform.parent != null ? hit.transform.parent.name : "", out nToothID);
                 ToothPartType type = ToothPartType.kFront;
                 string strName = hit.transform.name;
                 if (strName == "ToothTop")
