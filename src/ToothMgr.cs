@@ -61,11 +61,11 @@ public class ToothMgr : MonoBehaviour {
 
                     // The camera tweens to the face's stored end angles over 0.5 seconds. These
                     // targets bypass CameraMgr's limits, which apply only while dragging.
-                    Vector2 v2Angels = GetToothEndAngles(nToothID, type);
+                    Vector2 v2Angles = GetToothEndAngles(nToothID, type);
                     
                     // 移动摄像机
-                    DOTween.To((value) => cMgr.x = value, cMgr.x, v2Angels.x, 0.5f);
-                    DOTween.To((value) => cMgr.y = value, cMgr.y, v2Angels.y, 0.5f);
+                    DOTween.To((value) => cMgr.x = value, cMgr.x, v2Angles.x, 0.5f);
+                    DOTween.To((value) => cMgr.y = value, cMgr.y, v2Angles.y, 0.5f);
                 }
             }
         }
@@ -93,11 +93,11 @@ public class ToothMgr : MonoBehaviour {
                     type = ToothPartType.kFront;
                 }
 
-                Vector2 v2Angels = GetToothEndAngles(nToothID, type);
+                Vector2 v2Angles = GetToothEndAngles(nToothID, type);
 
                 // 移动摄像机
-                DOTween.To((value) => cMgr.x = value, cMgr.x, v2Angels.x, 0.5f);
-                DOTween.To((value) => cMgr.y = value, cMgr.y, v2Angels.y, 0.5f);
+                DOTween.To((value) => cMgr.x = value, cMgr.x, v2Angles.x, 0.5f);
+                DOTween.To((value) => cMgr.y = value, cMgr.y, v2Angles.y, 0.5f);
             }
         }
     }
@@ -185,47 +185,47 @@ public class ToothMgr : MonoBehaviour {
         listLeftTopArea.Add(28);
         ToothAreaDict.Add(ToothArea.kLeftTopArea, listLeftTopArea);
 
-        List<int> listLeftBottomArealist = new List<int>();
-        listLeftBottomArealist.Add(01);
-        listLeftBottomArealist.Add(02);
-        listLeftBottomArealist.Add(03);
-        listLeftBottomArealist.Add(04);
-        listLeftBottomArealist.Add(05);
-        ToothAreaDict.Add(ToothArea.kLeftBottomArea, listLeftBottomArealist);
+        List<int> listLeftBottomArea = new List<int>();
+        listLeftBottomArea.Add(01);
+        listLeftBottomArea.Add(02);
+        listLeftBottomArea.Add(03);
+        listLeftBottomArea.Add(04);
+        listLeftBottomArea.Add(05);
+        ToothAreaDict.Add(ToothArea.kLeftBottomArea, listLeftBottomArea);
 
-        List<int> listCenterTopArealist = new List<int>();
-        listCenterTopArealist.Add(27);
-        listCenterTopArealist.Add(26);
-        listCenterTopArealist.Add(25);
-        listCenterTopArealist.Add(24);
-        listCenterTopArealist.Add(23);
-        listCenterTopArealist.Add(22);
-        ToothAreaDict.Add(ToothArea.kCenterTopArea, listCenterTopArealist);
+        List<int> listCenterTopArea = new List<int>();
+        listCenterTopArea.Add(27);
+        listCenterTopArea.Add(26);
+        listCenterTopArea.Add(25);
+        listCenterTopArea.Add(24);
+        listCenterTopArea.Add(23);
+        listCenterTopArea.Add(22);
+        ToothAreaDict.Add(ToothArea.kCenterTopArea, listCenterTopArea);
 
-        List<int> listCenterBottomArealist = new List<int>();
-        listCenterBottomArealist.Add(06);
-        listCenterBottomArealist.Add(07);
-        listCenterBottomArealist.Add(08);
-        listCenterBottomArealist.Add(09);
-        listCenterBottomArealist.Add(10);
-        listCenterBottomArealist.Add(11);
-        ToothAreaDict.Add(ToothArea.kCenterBottomArea, listCenterBottomArealist);
+        List<int> listCenterBottomArea = new List<int>();
+        listCenterBottomArea.Add(06);
+        listCenterBottomArea.Add(07);
+        listCenterBottomArea.Add(08);
+        listCenterBottomArea.Add(09);
+        listCenterBottomArea.Add(10);
+        listCenterBottomArea.Add(11);
+        ToothAreaDict.Add(ToothArea.kCenterBottomArea, listCenterBottomArea);
 
-        List<int> listRightTopArealist = new List<int>();
-        listRightTopArealist.Add(21);
-        listRightTopArealist.Add(20);
-        listRightTopArealist.Add(19);
-        listRightTopArealist.Add(18);
-        listRightTopArealist.Add(17);
-        ToothAreaDict.Add(ToothArea.kRightTopArea, listRightTopArealist);
+        List<int> listRightTopArea = new List<int>();
+        listRightTopArea.Add(21);
+        listRightTopArea.Add(20);
+        listRightTopArea.Add(19);
+        listRightTopArea.Add(18);
+        listRightTopArea.Add(17);
+        ToothAreaDict.Add(ToothArea.kRightTopArea, listRightTopArea);
 
-        List<int> listRightBottomArealist = new List<int>();
-        listRightBottomArealist.Add(12);
-        listRightBottomArealist.Add(13);
-        listRightBottomArealist.Add(14);
-        listRightBottomArealist.Add(15);
-        listRightBottomArealist.Add(16);
-        ToothAreaDict.Add(ToothArea.kRightBottomArea, listRightBottomArealist);
+        List<int> listRightBottomArea = new List<int>();
+        listRightBottomArea.Add(12);
+        listRightBottomArea.Add(13);
+        listRightBottomArea.Add(14);
+        listRightBottomArea.Add(15);
+        listRightBottomArea.Add(16);
+        ToothAreaDict.Add(ToothArea.kRightBottomArea, listRightBottomArea);
     }
 
     /// <summary>
