@@ -26,7 +26,7 @@ public class CameraMgr : MonoBehaviour {
     public float xMaxLimit = 90f;
 
 
-	private Vector3 tmp;
+	private Vector3 offset;
     public float x;
     public float y;
     private Vector2 oldPosition1;
@@ -87,9 +87,9 @@ public class CameraMgr : MonoBehaviour {
             
             // The camera sits distance units behind the target along its own forward axis; at x =
             // y = 0 and distance 4 it is at target + (0, 0, -4).
-            tmp.Set(0, 0, -1 * distance);
+            offset.Set(0, 0, -1 * distance);
             
-            Vector3 position = rotation * tmp + target.transform.position;
+            Vector3 position = rotation * offset + target.transform.position;
             
 			transform.rotation = rotation;
 			transform.position = position;
